@@ -39,7 +39,7 @@ check "AFT application running: a message box, no dialog" '[ -n "$ok" ] && ! has
 click "$ok"; ended; click "$app"
 
 dir=$(mktemp -d); cp AFTStartupManager.exe "$dir"; cd "$dir"
-launch; click "$(win 'Run as Windows Application')"; click "$(win OK)"; sleep 2
+launch; click "$(win 'Run as Windows Application')"; click "$(win OK "$app")"; sleep 2
 check "application exe missing: a message, then the dialog stays open" '! has OK && has "Run as Windows Application" && kill -0 $pid'
 
 echo "$pass passed, $fail failed"
