@@ -59,13 +59,25 @@ namespace com.lorvatra.aft.startup.AFTStartupManager
 			ServiceController serController = 
 				new ServiceController("AutomaticFileTransferService");
 
-			// Any state other than Stopped, including StartPending or Paused, counts as started.
-			if (serController.Status != ServiceControllerStatus.Stopped) {
-				serController.Close();
-				return true;
-			} 
-			else
+			try 
+			{
+				// Any state other than Stopped, including StartPending or Paused, counts as started.
+				if (serController.Status != ServiceControllerStatus.Stopped) {
+					return true;
+				} 
+				else
+					return false;
+			}
+			catch (Exception) 
+			{
+				// A service that is missing or whose state can't be read is not started; the
+				// service button then shows the error.
 				return false;
+			}
+			finally 
+			{
+				serController.Close();
+			}
 		}
 
 		/// <summary>

@@ -110,17 +110,31 @@ namespace com.lorvatra.aft.startup.AFTStartupManager
 		private void btnWinService_Click(object sender, System.EventArgs e)
 		{
 			ServiceController serController = new ServiceController("AutomaticFileTransferService");
-			// Only a fully Stopped service is started; pending or paused states fall through to
-			// the already-running message.
-			if (serController.Status == ServiceControllerStatus.Stopped) 
+			try 
 			{
-				// Start only requests the service start and does not wait for Running, so the
-				// launcher exits right away.
-				serController.Start();
-			} 
-			else
+				// Only a fully Stopped service is started; pending or paused states fall through to
+				// the already-running message.
+				if (serController.Status == ServiceControllerStatus.Stopped) 
+				{
+					// Start only requests the service start and does not wait for Running, so the
+					// launcher exits right away.
+					serController.Start();
+				} 
+				else
+				{
+					MessageBox.Show("AFT is already running in Windows Service mode.\nTo restart please stop the service from 'Control Panel->Administrative Tools->Services' and try again.", "Automatic File Transfer Service", MessageBoxButtons.OK);
+				}
+			}
+			catch (Exception ex) 
 			{
-				MessageBox.Show("AFT is already running in Windows Service mode.\nTo restart please stop the service from 'Control Panel->Administrative Tools->Services' and try again.", "Automatic File Transfer Service", MessageBoxButtons.OK);
+				MessageBox.Show("A problem was encountered while starting AFT as a service. The error message received was: \n" + ex.Message , "Automatic File Transfer Service", MessageBoxButtons.OK);
+				// Returning skips Application.Exit, leaving the dialog open so the user can pick
+				// another mode or cancel.
+				return;
+			}
+			finally 
+			{
+				serController.Close();
 			}
 
 			Application.Exit();

@@ -31,6 +31,10 @@ rm -f "$status"; launch; w=$(win 'Run as Windows Service'); echo Paused > "$stat
 check "service started meanwhile: message, state kept, launcher exits" 'ended && [ "$(cat "$status" 2>/dev/null)" = Paused ]'
 rm -f "$status"
 
+SERVICE_STATE_DIR=$SERVICE_STATE_DIR/missing launch; click "$(win 'Run as Windows Service')"; click "$(win OK)"; sleep 2
+check "service fails to start: a message, then the dialog stays open" '! has OK && has "Run as Windows Service" && kill -0 $pid'
+click "$(win Cancel)"; ended
+
 launch; click "$(win 'Run as Windows Application')"
 check "the application button starts AFT and the launcher exits" 'ended && timeout 30 sh -c "until [ -e AFTApp.start ]; do sleep 1; done"'
 app=$(win OK)
