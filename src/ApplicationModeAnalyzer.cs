@@ -22,14 +22,12 @@ namespace com.lorvatra.aft.startup.AFTStartupManager
 		[STAThread]
 		public static void Main(string[] args)
 		{
-			bool owned = true;
 			bool createdNew = false;
 			// The named mutex is system-wide, so a second launcher gets createdNew false and exits
 			// silently; the static field keeps it referenced while Main runs.
-			mutex = new Mutex(owned, "AFTStartUpMutex", out  createdNew);
+			mutex = new Mutex(true, "AFTStartUpMutex", out  createdNew);
 
-			// owned is always true here, so only createdNew decides whether this copy proceeds.
-			if (owned && createdNew) 
+			if (createdNew) 
 			{
 				new ApplicationModeAnalyzer();
 				// The service check comes before the start-file check, so a running service is
